@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
-# One script for the project: `bash run.sh test`, `bash run.sh index-example SAVE TARGET LOG`,
-# `bash run.sh skin-demo`. Each installs what is missing (as root) and builds first.
+# One script for the project: `bash run.sh test`, `bash run.sh db`,
+# `bash run.sh index-example SAVE TARGET LOG`, `bash run.sh skin-demo`. Each installs what is missing (as root) and builds first.
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")" && pwd)"
 DB_DIR="$ROOT/.db"
@@ -53,6 +53,9 @@ case "${1:-}" in
         setup; build; db
         xvfb-run -a dotnet test "$ROOT/tests/Tests.csproj" --no-build -nologo
         ;;
+    db)
+        setup; db
+        ;;
     index-example)
         shift
         setup; build; db
@@ -67,7 +70,7 @@ case "${1:-}" in
         fi
         ;;
     *)
-        echo "usage: bash run.sh test | index-example SAVE TARGET LOG | skin-demo" >&2
+        echo "usage: bash run.sh test | db | index-example SAVE TARGET LOG | skin-demo" >&2
         exit 2
         ;;
 esac

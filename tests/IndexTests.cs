@@ -113,6 +113,19 @@ namespace Tests
         }
 
         [Fact]
+        public void CatalogNamesFollowTheTagIdPrefixesAndOrphansGetNone()
+        {
+            Db.Load("INSERT INTO L_CatalogList VALUES ('01','A',1),('0102','B',2),('010203','C',3),('0902','Orphan',2)",
+                "INSERT INTO L_ReportsList (VideoID,TagID) VALUES (21,'010203'),(22,'0102'),(23,'0902')");
+            string dir = Db.NewFolder();
+
+            new CreateIndex(dir).create(0);
+
+            Assert.Equal(new[] { "21 A->B->C", "22 A->B", "23 无" },
+                Db.ReadIndex(dir).Select(d => d.Get("VideoID") + " " + d.Get("CatalogName")).OrderBy(n => n));
+        }
+
+        [Fact]
         public void NewIndexReplacesAndAppendingIndexAdds()
         {
             Db.LoadVideos();
