@@ -10,12 +10,9 @@ export MONO_IOMAP=all
 
 setup() {
     local missing=()
-    command -v mono >/dev/null || missing+=(mono-complete)
-    [ -e /usr/lib/libgdiplus.so ] || [ -e /usr/lib/libgdiplus.so.0 ] || ls /usr/lib/*/libgdiplus.so* >/dev/null 2>&1 || missing+=(libgdiplus)
-    command -v xvfb-run >/dev/null || missing+=(xvfb)
-    command -v xauth >/dev/null || missing+=(xauth)
-    command -v gcc >/dev/null || missing+=(gcc)
-    command -v mariadbd >/dev/null || missing+=(mariadb-server)
+    for package in mono-complete libgdiplus xvfb xauth gcc mariadb-server; do
+        dpkg -s "$package" >/dev/null 2>&1 || missing+=("$package")
+    done
     if [ ${#missing[@]} -gt 0 ]; then
         apt-get update -q
         DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${missing[@]}"
