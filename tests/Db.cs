@@ -74,7 +74,7 @@ namespace Tests
         public static List<Document> ReadIndex(string path)
         {
             List<Document> docs = new List<Document>();
-            using (FSDirectory directory = FSDirectory.Open(new DirectoryInfo(path.Replace('\\', '/'))))
+            using (FSDirectory directory = FSDirectory.Open(new DirectoryInfo(path)))
             using (DirectoryReader reader = DirectoryReader.Open(directory))
             {
                 for (int i = 0; i < reader.MaxDoc; i++)
