@@ -29,16 +29,21 @@ namespace Tests
         /// </summary>
         public static void Load(params string[] inserts)
         {
+            List<string> statements = new List<string>();
+            foreach (string table in Tables)
+            {
+                statements.Add("DELETE FROM " + table);
+            }
+            statements.AddRange(inserts);
+            Execute(statements.ToArray());
+        }
+
+        public static void Execute(params string[] statements)
+        {
             string connectionString = ConfigurationManager.ConnectionStrings["adksvodOnle"].ConnectionString;
             using (MySqlConnection connection = new MySqlConnection(connectionString))
             {
                 connection.Open();
-                List<string> statements = new List<string>();
-                foreach (string table in Tables)
-                {
-                    statements.Add("DELETE FROM " + table);
-                }
-                statements.AddRange(inserts);
                 foreach (string sql in statements)
                 {
                     using (MySqlCommand command = new MySqlCommand(sql, connection))

@@ -1,8 +1,10 @@
 extern alias Lucene48;
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Common;
 using Xunit;
 using Document = Lucene48::Lucene.Net.Documents.Document;
@@ -36,6 +38,15 @@ namespace Tests
             Assert.Equal(4, Db.ReadIndex(target + "/WholeDbIndex").Count);
             Assert.All(Db.ReadIndex(target + "/2"), d => Assert.Equal("10", d.Get("VideoID")));
             Assert.Contains("执行成功", File.ReadAllText(dir + "/log.txt"));
+        }
+
+        [Fact]
+        public void DateDiffCountsTheWholeDurationInSeconds()
+        {
+            MethodInfo dateDiff = typeof(IndexDll.IndexDll).GetMethod("DateDiff", BindingFlags.NonPublic | BindingFlags.Instance);
+            DateTime start = new DateTime(2020, 1, 1, 8, 0, 0);
+
+            Assert.Equal(90, dateDiff.Invoke(new IndexDll.IndexDll(), new object[] { start, start.AddSeconds(90), "s" }));
         }
 
         [Fact]
@@ -138,6 +149,24 @@ namespace Tests
             Assert.Single(Db.ReadIndex(dir));
             new CreateIndex(dir, false).create(0);
             new CreateIndex(dir, true).create(0);
+            Assert.Single(Db.ReadIndex(dir));
+        }
+
+        [Fact]
+        public void AFailedCreateLeavesTheIndexFreeForTheNextBuild()
+        {
+            Db.LoadVideos("RENAME TABLE L_R_A TO L_R_A_moved");
+            string dir = Db.NewFolder();
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => new CreateIndex(dir).create(0));
+            }
+            finally
+            {
+                Db.Execute("RENAME TABLE L_R_A_moved TO L_R_A");
+            }
+
+            new CreateIndex(dir).create(0);
             Assert.Single(Db.ReadIndex(dir));
         }
 

@@ -64,43 +64,49 @@ namespace Common
         /// </summary>
         public void create(int a)
         {
-            Database db = new Database("adksvodOnle");
-            //栏目名/目录
-            DataTable catalognames=db.StoredProcedure("GetCatalogNames_L").ToDataSet().Tables[0];
-            //作者名  
-            DataTable authors = db.Select(NBear.lanrifen.L_ReportsList, NBear.lanrifen.L_ReportsList.VideoID,NBear.lanrifen.L_AuthorsList.AuthorID,NBear.lanrifen.L_AuthorsList.AuthorName)
-                .Join(NBear.lanrifen.L_R_A, NBear.lanrifen.L_R_A.VideoID == NBear.lanrifen.L_ReportsList.VideoID)
-                .Join(NBear.lanrifen.L_AuthorsList, NBear.lanrifen.L_AuthorsList.AuthorID == NBear.lanrifen.L_R_A.AuthorID).ToDataSet().Tables[0];
-            // The left join to chapters gives one row per chapter. A video without chapters gives
-            // a single row with null chapter columns. AuthorName, EndTime and CatalogName start as
-            // constants so the loop below can fill them in.
-            string sql = "select p.VideoID as VideoID,p.TagID as TagID,p.Title as Title,p.KeyWord as KeyWord,p.Discription as Discription,p.Duration as Duration,p.Capture as Capture,p.CreateTime as CreateTime,p.PublishTime as PublishTime,'' as CLName,'' as ColumnName," +
-                "chapter.ChapterTitle as ChapterTitle,chapter.ChapterContent as ChapterContent,chapter.StartTime as StartTime,(select '') as AuthorName,(select 0) as EndTime,(select '') as CatalogName,(select 1) as LocalVideo "
-                          + "from L_ReportsList as p left join L_CatalogList as cata on p.TagID=cata.TagID left join L_ChapterList as chapter on p.VideoID=chapter.VideoID ";
-            DataTable dt = db.ExecuteDataSet(CommandType.Text, sql).Tables[0];
-
-            foreach (DataRow dr in dt.Rows)
+            try
             {
-                try
+                Database db = new Database("adksvodOnle");
+                //栏目名/目录
+                DataTable catalognames=db.StoredProcedure("GetCatalogNames_L").ToDataSet().Tables[0];
+                //作者名  
+                DataTable authors = db.Select(NBear.lanrifen.L_ReportsList, NBear.lanrifen.L_ReportsList.VideoID,NBear.lanrifen.L_AuthorsList.AuthorID,NBear.lanrifen.L_AuthorsList.AuthorName)
+                    .Join(NBear.lanrifen.L_R_A, NBear.lanrifen.L_R_A.VideoID == NBear.lanrifen.L_ReportsList.VideoID)
+                    .Join(NBear.lanrifen.L_AuthorsList, NBear.lanrifen.L_AuthorsList.AuthorID == NBear.lanrifen.L_R_A.AuthorID).ToDataSet().Tables[0];
+                // The left join to chapters gives one row per chapter. A video without chapters gives
+                // a single row with null chapter columns. AuthorName, EndTime and CatalogName start as
+                // constants so the loop below can fill them in.
+                string sql = "select p.VideoID as VideoID,p.TagID as TagID,p.Title as Title,p.KeyWord as KeyWord,p.Discription as Discription,p.Duration as Duration,p.Capture as Capture,p.CreateTime as CreateTime,p.PublishTime as PublishTime,'' as CLName,'' as ColumnName," +
+                    "chapter.ChapterTitle as ChapterTitle,chapter.ChapterContent as ChapterContent,chapter.StartTime as StartTime,(select '') as AuthorName,(select 0) as EndTime,(select '') as CatalogName,(select 1) as LocalVideo "
+                              + "from L_ReportsList as p left join L_CatalogList as cata on p.TagID=cata.TagID left join L_ChapterList as chapter on p.VideoID=chapter.VideoID ";
+                DataTable dt = db.ExecuteDataSet(CommandType.Text, sql).Tables[0];
+
+                foreach (DataRow dr in dt.Rows)
                 {
-
-                    // Select()[0] throws when a video has no catalog row. The empty catch then
-                    // skips the author lookup below, so that row keeps an empty CatalogName and
-                    // AuthorName.
-                    dr["CatalogName"] = catalognames.Select(" VideoID='" + dr["VideoID"].ToString() + "' ")[0]["CatalogName"].ToString();
-
-                    DataRow[] drs = authors.Select(" VideoID='" + dr["VideoID"].ToString() + "' ");
-                    if (drs.Length > 0)
+                    try
                     {
-                        dr["AuthorName"] = drs[0]["AuthorName"].ToString();
-                    }
-                }
-                catch { }
-            }
 
-            buildDoc(writer, dt);
-            writer.Optimize();
-            writer.Close();
+                        // Select()[0] throws when a video has no catalog row. The empty catch then
+                        // skips the author lookup below, so that row keeps an empty CatalogName and
+                        // AuthorName.
+                        dr["CatalogName"] = catalognames.Select(" VideoID='" + dr["VideoID"].ToString() + "' ")[0]["CatalogName"].ToString();
+
+                        DataRow[] drs = authors.Select(" VideoID='" + dr["VideoID"].ToString() + "' ");
+                        if (drs.Length > 0)
+                        {
+                            dr["AuthorName"] = drs[0]["AuthorName"].ToString();
+                        }
+                    }
+                    catch { }
+                }
+
+                buildDoc(writer, dt);
+                writer.Optimize();
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
 
         /// <summary>
@@ -108,80 +114,86 @@ namespace Common
         /// </summary>
         public void create()
         {
-            // Builds the P_ set and the local L_ set into one table, then writes them to the index
-            // in a single pass.
-            Database db = new Database("adksvodOnle");
-            //栏目名/目录
-            DataTable catalognames = db.StoredProcedure("GetCatalogNames").ToDataSet().Tables[0];
-            //作者名
-            Authordt = db.Select(NBear.lanrifen.P_ReportsList, NBear.lanrifen.P_ReportsList.VideoID, NBear.lanrifen.P_AuthorsList.AuthorID, NBear.lanrifen.P_AuthorsList.AuthorName)
-                .Join(NBear.lanrifen.A_UserCatalog, NBear.lanrifen.A_UserCatalog.TagID == NBear.lanrifen.P_ReportsList.TagID)
-                .Join(NBear.lanrifen.P_R_A, NBear.lanrifen.P_R_A.VideoID == NBear.lanrifen.P_ReportsList.VideoID)
-                .Join(NBear.lanrifen.P_AuthorsList, NBear.lanrifen.P_AuthorsList.AuthorID == NBear.lanrifen.P_R_A.AuthorID).ToDataSet().Tables[0];
-            string sql = "select p.VideoID as VideoID,p.TagID as TagID,p.Title as Title,p.KeyWord as KeyWord,p.Discription as Discription,p.Duration as Duration," +
-                "p.Capture as Capture,p.CreateTime as CreateTime,p.PublishTime as PublishTime,c.CLName as CLName,a.ColumnName as ColumnName,chapter.ChapterTitle as ChapterTitle,chapter.ChapterContent as ChapterContent,chapter.StartTime as StartTime," +
-                "(select '') as AuthorName,(select 0) as EndTime,(select '') as CatalogName,(select 0) as LocalVideo from P_ReportsList as p left join P_ChineseLibrary as c on p.ChLibrary=c.CLTagID left join A_ColumnList as a " +
-                "on p.[Column]=a.ColumnTagID left join P_CatalogList as cata on p.TagID=cata.TagID left join P_ChapterList as chapter on p.VideoID=chapter.VideoID ";
-            DataTable dt = db.ExecuteDataSet(CommandType.Text, sql).Tables[0];
-           
-            foreach (DataRow dr in dt.Rows)
-            {
-                try
-                {
-                   
-                    dr["CatalogName"] = catalognames.Select(" VideoID='" + dr["VideoID"].ToString() + "' ")[0]["CatalogName"].ToString();
-                   
-                    DataRow[] drs = Authordt.Select(" VideoID='" + dr["VideoID"].ToString() + "' ");
-                    if (drs.Length > 0)
-                    {
-                        dr["AuthorName"] = drs[0]["AuthorName"].ToString();
-                    }
-                }
-                catch { }
-            }
-
             try
             {
-                // Creating GetCatalogNames_L fails when the procedure already exists, and the
-                // catch ignores that. This call must stay before the procedure is executed below.
-                CreateProc();
-            }
-            catch { }
-            DataTable catalognames_l = db.StoredProcedure("GetCatalogNames_L").ToDataSet().Tables[0];
-            //作者名 L_
-            DataTable authors_l = db.Select(NBear.lanrifen.L_ReportsList, NBear.lanrifen.L_ReportsList.VideoID, NBear.lanrifen.L_AuthorsList.AuthorID, NBear.lanrifen.L_AuthorsList.AuthorName)
-                .Join(NBear.lanrifen.L_R_A, NBear.lanrifen.L_R_A.VideoID == NBear.lanrifen.L_ReportsList.VideoID)
-                .Join(NBear.lanrifen.L_AuthorsList, NBear.lanrifen.L_AuthorsList.AuthorID == NBear.lanrifen.L_R_A.AuthorID).ToDataSet().Tables[0];
-            string sql_l = "select p.VideoID as VideoID,p.TagID as TagID,p.Title as Title,p.KeyWord as KeyWord,p.Discription as Discription,p.Duration as Duration,p.Capture as Capture,p.CreateTime as CreateTime,p.PublishTime as PublishTime,'' as CLName,'' as ColumnName," +
-                "chapter.ChapterTitle as ChapterTitle,chapter.ChapterContent as ChapterContent,chapter.StartTime as StartTime,(select '') as AuthorName,(select 0) as EndTime,(select '') as CatalogName,(select 1) as LocalVideo "
-                          + "from L_ReportsList as p left join L_CatalogList as cata on p.TagID=cata.TagID left join L_ChapterList as chapter on p.VideoID=chapter.VideoID ";
-            DataTable dt_l = db.ExecuteDataSet(CommandType.Text, sql_l).Tables[0];
+                // Builds the P_ set and the local L_ set into one table, then writes them to the index
+                // in a single pass.
+                Database db = new Database("adksvodOnle");
+                //栏目名/目录
+                DataTable catalognames = db.StoredProcedure("GetCatalogNames").ToDataSet().Tables[0];
+                //作者名
+                Authordt = db.Select(NBear.lanrifen.P_ReportsList, NBear.lanrifen.P_ReportsList.VideoID, NBear.lanrifen.P_AuthorsList.AuthorID, NBear.lanrifen.P_AuthorsList.AuthorName)
+                    .Join(NBear.lanrifen.A_UserCatalog, NBear.lanrifen.A_UserCatalog.TagID == NBear.lanrifen.P_ReportsList.TagID)
+                    .Join(NBear.lanrifen.P_R_A, NBear.lanrifen.P_R_A.VideoID == NBear.lanrifen.P_ReportsList.VideoID)
+                    .Join(NBear.lanrifen.P_AuthorsList, NBear.lanrifen.P_AuthorsList.AuthorID == NBear.lanrifen.P_R_A.AuthorID).ToDataSet().Tables[0];
+                string sql = "select p.VideoID as VideoID,p.TagID as TagID,p.Title as Title,p.KeyWord as KeyWord,p.Discription as Discription,p.Duration as Duration," +
+                    "p.Capture as Capture,p.CreateTime as CreateTime,p.PublishTime as PublishTime,c.CLName as CLName,a.ColumnName as ColumnName,chapter.ChapterTitle as ChapterTitle,chapter.ChapterContent as ChapterContent,chapter.StartTime as StartTime," +
+                    "(select '') as AuthorName,(select 0) as EndTime,(select '') as CatalogName,(select 0) as LocalVideo from P_ReportsList as p left join P_ChineseLibrary as c on p.ChLibrary=c.CLTagID left join A_ColumnList as a " +
+                    "on p.[Column]=a.ColumnTagID left join P_CatalogList as cata on p.TagID=cata.TagID left join P_ChapterList as chapter on p.VideoID=chapter.VideoID ";
+                DataTable dt = db.ExecuteDataSet(CommandType.Text, sql).Tables[0];
+           
+                foreach (DataRow dr in dt.Rows)
+                {
+                    try
+                    {
+                   
+                        dr["CatalogName"] = catalognames.Select(" VideoID='" + dr["VideoID"].ToString() + "' ")[0]["CatalogName"].ToString();
+                   
+                        DataRow[] drs = Authordt.Select(" VideoID='" + dr["VideoID"].ToString() + "' ");
+                        if (drs.Length > 0)
+                        {
+                            dr["AuthorName"] = drs[0]["AuthorName"].ToString();
+                        }
+                    }
+                    catch { }
+                }
 
-            foreach (DataRow dr in dt_l.Rows)
-            {
                 try
                 {
-
-                    dr["CatalogName"] = catalognames_l.Select(" VideoID='" + dr["VideoID"].ToString() + "' ")[0]["CatalogName"].ToString();
-
-                    DataRow[] drs = authors_l.Select(" VideoID='" + dr["VideoID"].ToString() + "' ");
-                    if (drs.Length > 0)
-                    {
-                        dr["AuthorName"] = drs[0]["AuthorName"].ToString();
-                    }
+                    // Creating GetCatalogNames_L fails when the procedure already exists, and the
+                    // catch ignores that. This call must stay before the procedure is executed below.
+                    CreateProc();
                 }
                 catch { }
-            }
-            foreach (DataRow dr in dt_l.Rows)
-            {
-                // ItemArray is copied by position, so both queries must select the same aliases in
-                // the same order. Local rows carry empty CLName and ColumnName and LocalVideo 1.
-                dt.Rows.Add(dr.ItemArray);
-            }
+                DataTable catalognames_l = db.StoredProcedure("GetCatalogNames_L").ToDataSet().Tables[0];
+                //作者名 L_
+                DataTable authors_l = db.Select(NBear.lanrifen.L_ReportsList, NBear.lanrifen.L_ReportsList.VideoID, NBear.lanrifen.L_AuthorsList.AuthorID, NBear.lanrifen.L_AuthorsList.AuthorName)
+                    .Join(NBear.lanrifen.L_R_A, NBear.lanrifen.L_R_A.VideoID == NBear.lanrifen.L_ReportsList.VideoID)
+                    .Join(NBear.lanrifen.L_AuthorsList, NBear.lanrifen.L_AuthorsList.AuthorID == NBear.lanrifen.L_R_A.AuthorID).ToDataSet().Tables[0];
+                string sql_l = "select p.VideoID as VideoID,p.TagID as TagID,p.Title as Title,p.KeyWord as KeyWord,p.Discription as Discription,p.Duration as Duration,p.Capture as Capture,p.CreateTime as CreateTime,p.PublishTime as PublishTime,'' as CLName,'' as ColumnName," +
+                    "chapter.ChapterTitle as ChapterTitle,chapter.ChapterContent as ChapterContent,chapter.StartTime as StartTime,(select '') as AuthorName,(select 0) as EndTime,(select '') as CatalogName,(select 1) as LocalVideo "
+                              + "from L_ReportsList as p left join L_CatalogList as cata on p.TagID=cata.TagID left join L_ChapterList as chapter on p.VideoID=chapter.VideoID ";
+                DataTable dt_l = db.ExecuteDataSet(CommandType.Text, sql_l).Tables[0];
 
-            buildDoc(writer, dt);
-            writer.Optimize();
-            writer.Close();
+                foreach (DataRow dr in dt_l.Rows)
+                {
+                    try
+                    {
+
+                        dr["CatalogName"] = catalognames_l.Select(" VideoID='" + dr["VideoID"].ToString() + "' ")[0]["CatalogName"].ToString();
+
+                        DataRow[] drs = authors_l.Select(" VideoID='" + dr["VideoID"].ToString() + "' ");
+                        if (drs.Length > 0)
+                        {
+                            dr["AuthorName"] = drs[0]["AuthorName"].ToString();
+                        }
+                    }
+                    catch { }
+                }
+                foreach (DataRow dr in dt_l.Rows)
+                {
+                    // ItemArray is copied by position, so both queries must select the same aliases in
+                    // the same order. Local rows carry empty CLName and ColumnName and LocalVideo 1.
+                    dt.Rows.Add(dr.ItemArray);
+                }
+
+                buildDoc(writer, dt);
+                writer.Optimize();
+            }
+            finally
+            {
+                writer.Close();
+            }
 
             GC.Collect();
 
@@ -189,60 +201,66 @@ namespace Common
 
         public void create(string SuperUserID)
         {
-            Database db = new Database("adksvodOnle");
-            //栏目名/目录
-            DataTable catalognames = db.StoredProcedure("GetCatalogNames").ToDataSet().Tables[0];
-            //作者名
-            Authordt = db.CustomSql(@"SELECT [P_ReportsList].[VideoID],[P_AuthorsList].[AuthorID],[P_AuthorsList].[AuthorName]  FROM [P_ReportsList]  INNER JOIN [P_R_A] ON [P_R_A].[VideoID] = [P_ReportsList].[VideoID] INNER JOIN [P_AuthorsList] ON [P_AuthorsList].[AuthorID] = [P_R_A].[AuthorID] WHERE  Year(PublishTime) in (SELECT AuthorityYear  FROM  dbo.A_UserCatalog WHERE (SuperUserID =  " + Convert.ToInt32(SuperUserID) + " ))").ToDataSet().Tables[0];
-            // This keeps only videos whose publish year is one of the user's licensed years in
-            // A_UserCatalog. The author query above uses the same filter.
-            string sql = "select p.VideoID as VideoID,p.TagID as TagID,p.Title as Title,p.KeyWord as KeyWord,p.Discription as Discription,p.Duration as Duration," +
-               "p.Capture as Capture,p.CreateTime as CreateTime,p.PublishTime as PublishTime,c.CLName as CLName,a.ColumnName as ColumnName,chapter.ChapterTitle as ChapterTitle,chapter.ChapterContent as ChapterContent,chapter.StartTime as StartTime," +
-               "(select '') as AuthorName,(select 0) as EndTime,(select '') as CatalogName,(select 0) as LocalVideo from P_ReportsList as p left join P_ChineseLibrary as c on p.ChLibrary=c.CLTagID left join A_ColumnList as a " +
-               "on p.[Column]=a.ColumnTagID left join P_CatalogList as cata on p.TagID=cata.TagID left join P_ChapterList as chapter on p.VideoID=chapter.VideoID  where Year(PublishTime) in (SELECT AuthorityYear  FROM  dbo.A_UserCatalog WHERE (SuperUserID =  "+Convert.ToInt32(SuperUserID)+" ))";
-            DataTable dt = db.ExecuteDataSet(CommandType.Text, sql).Tables[0];
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (DataRow dr in dt.Rows)
+            try
             {
-                try
+                Database db = new Database("adksvodOnle");
+                //栏目名/目录
+                DataTable catalognames = db.StoredProcedure("GetCatalogNames").ToDataSet().Tables[0];
+                //作者名
+                Authordt = db.CustomSql(@"SELECT [P_ReportsList].[VideoID],[P_AuthorsList].[AuthorID],[P_AuthorsList].[AuthorName]  FROM [P_ReportsList]  INNER JOIN [P_R_A] ON [P_R_A].[VideoID] = [P_ReportsList].[VideoID] INNER JOIN [P_AuthorsList] ON [P_AuthorsList].[AuthorID] = [P_R_A].[AuthorID] WHERE  Year(PublishTime) in (SELECT AuthorityYear  FROM  dbo.A_UserCatalog WHERE (SuperUserID =  " + Convert.ToInt32(SuperUserID) + " ))").ToDataSet().Tables[0];
+                // This keeps only videos whose publish year is one of the user's licensed years in
+                // A_UserCatalog. The author query above uses the same filter.
+                string sql = "select p.VideoID as VideoID,p.TagID as TagID,p.Title as Title,p.KeyWord as KeyWord,p.Discription as Discription,p.Duration as Duration," +
+                   "p.Capture as Capture,p.CreateTime as CreateTime,p.PublishTime as PublishTime,c.CLName as CLName,a.ColumnName as ColumnName,chapter.ChapterTitle as ChapterTitle,chapter.ChapterContent as ChapterContent,chapter.StartTime as StartTime," +
+                   "(select '') as AuthorName,(select 0) as EndTime,(select '') as CatalogName,(select 0) as LocalVideo from P_ReportsList as p left join P_ChineseLibrary as c on p.ChLibrary=c.CLTagID left join A_ColumnList as a " +
+                   "on p.[Column]=a.ColumnTagID left join P_CatalogList as cata on p.TagID=cata.TagID left join P_ChapterList as chapter on p.VideoID=chapter.VideoID  where Year(PublishTime) in (SELECT AuthorityYear  FROM  dbo.A_UserCatalog WHERE (SuperUserID =  "+Convert.ToInt32(SuperUserID)+" ))";
+                DataTable dt = db.ExecuteDataSet(CommandType.Text, sql).Tables[0];
+                System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                foreach (DataRow dr in dt.Rows)
                 {
-                    
-                    // The builder is cleared at the start of each row. It is cleared even when the
-                    // catalog lookup below then throws.
-                    sb.Remove(0,sb.Length);
-                    dr["CatalogName"] = catalognames.Select(" VideoID='" + dr["VideoID"].ToString() + "' ")[0]["CatalogName"].ToString();
-                    //加入作者
-                    DataRow[] drs = Authordt.Select(" VideoID='" + dr["VideoID"].ToString() + "' ");
-                    if (drs.Length > 0)
+                    try
                     {
-                        // The first author is appended, and the second is appended before the loop
-                        // breaks. AuthorName therefore holds at most two names.
-                        foreach (DataRow item in drs)
+                    
+                        // The builder is cleared at the start of each row. It is cleared even when the
+                        // catalog lookup below then throws.
+                        sb.Remove(0,sb.Length);
+                        dr["CatalogName"] = catalognames.Select(" VideoID='" + dr["VideoID"].ToString() + "' ")[0]["CatalogName"].ToString();
+                        //加入作者
+                        DataRow[] drs = Authordt.Select(" VideoID='" + dr["VideoID"].ToString() + "' ");
+                        if (drs.Length > 0)
                         {
-                            if (sb.Length == 0)
+                            // The first author is appended, and the second is appended before the loop
+                            // breaks. AuthorName therefore holds at most two names.
+                            foreach (DataRow item in drs)
                             {
-                                sb.Append(item["AuthorName"].ToString() + ",");
+                                if (sb.Length == 0)
+                                {
+                                    sb.Append(item["AuthorName"].ToString() + ",");
                                 
-                            }
-                            else
-                            {
-                                //添加一个作者就行了
-                                sb.Append(item["AuthorName"].ToString() + ",");
-                                break;
+                                }
+                                else
+                                {
+                                    //添加一个作者就行了
+                                    sb.Append(item["AuthorName"].ToString() + ",");
+                                    break;
                                
+                                }
                             }
+                            // drs.Length > 0 ensures the builder ends with a comma. Dropping the last
+                            // character turns "A,B," into "A,B".
+                            dr["AuthorName"] = sb.ToString().Substring(0, sb.ToString().Length - 1);
                         }
-                        // drs.Length > 0 ensures the builder ends with a comma. Dropping the last
-                        // character turns "A,B," into "A,B".
-                        dr["AuthorName"] = sb.ToString().Substring(0, sb.ToString().Length - 1);
                     }
+                    catch { }
                 }
-                catch { }
-            }
 
-            buildDoc(writer, dt);
-            writer.Optimize();
-            writer.Close();
+                buildDoc(writer, dt);
+                writer.Optimize();
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
 
         protected void buildDoc(IndexWriter writer,DataTable dt)

@@ -67,7 +67,7 @@ namespace IndexDll
                 //拷索引
                 CopyFolderTo(savePath, TargetPath);
                 
-                DateTime endTime = DateTime.Now.AddMinutes(10);
+                DateTime endTime = DateTime.Now;
                 StreamWriter sw1 = new StreamWriter(LogPath, true);
                 
                 sw1.WriteLine("-----" + DateTime.Now.ToString() + "-----\n");
@@ -167,7 +167,7 @@ namespace IndexDll
                 case "m":
                     return diff.Minutes;
                 case "s":
-                    return diff.Seconds;
+                    return (int)diff.TotalSeconds;
                 case "ms":
                     return diff.Milliseconds;
                 default:
