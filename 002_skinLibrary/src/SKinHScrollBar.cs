@@ -180,6 +180,8 @@ namespace skinLibrary
                 moValue = value;
                 if (UpArrowImage == null)
                     return;
+                if (DownArrowImage == null)
+                    return;
                 if (moThumbMiddleImage == null)
                     return;
                 // Distance the thumb's left edge can travel: control width minus both arrows and
@@ -329,6 +331,8 @@ namespace skinLibrary
             {
                 e.Graphics.DrawImage(DownArrowImage, new Rectangle(new Point(this.Width - DownArrowImage.Width, 0), new Size(DownArrowImage.Width, this.Height)));
             }
+            myChannelBrush.Dispose();
+            myBrush.Dispose();
         }
 
         public override bool AutoSize
@@ -350,7 +354,7 @@ namespace skinLibrary
         int nClickPoint;//标记点击时的偏移量
         private void CustomScrollbar_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (UpArrowImage == null || DownArrowImage == null)
+            if (UpArrowImage == null || DownArrowImage == null || ThumbMiddleImage == null)
                 return;
             // The position is read from the cursor and converted to client coordinates rather than
             // taken from e.
@@ -423,10 +427,11 @@ namespace skinLibrary
 
         private void MoveThumb(int x)
         {
-            // Inverse of the Value setter mapping. Example with a 62-pixel track and LargeChange
-            // 10: x = 45 gives (45 - 14) / 62 * 10 = 5. The cast truncates toward zero.
+            // Inverse of the Value setter mapping, with x less the point where the thumb was
+            // grabbed. Example with a 62-pixel track and LargeChange 10, grabbed at the thumb's
+            // left edge: x = 45 gives (45 - 14) / 62 * 10 = 5. The cast truncates toward zero.
             int pdWidth = Width - (UpArrowImage.Width + DownArrowImage.Width) - moThumbMiddleImage.Width;
-            x -= UpArrowImage.Width;
+            x -= UpArrowImage.Width + nClickPoint;
             int nTemp2 = (int)(((float)x / pdWidth) * LargeChange);
             // Clamped to 0..LargeChange, so dragging past either arrow pins the value at that end.
             if (nTemp2 < 0)
@@ -451,7 +456,7 @@ namespace skinLibrary
             }
             if (moThumbDragging)
             {
-                // The thumb's left edge follows the pointer's x position.
+                // The thumb follows the pointer, keeping the point where it was grabbed under it.
                 MoveThumb(e.X);
             }
         }

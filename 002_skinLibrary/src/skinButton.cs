@@ -154,8 +154,11 @@ namespace skinLibrary
                     StringFormat format = new StringFormat();
                     format.Alignment = StringAlignment.Center;
                     format.LineAlignment = StringAlignment.Center;
+                    Font font = new Font("宋体", 9);
                     // Text is drawn only for the plain type; the other types show the image alone.
-                    pevent.Graphics.DrawString(this.Text, new Font("宋体", 9), new SolidBrush(Color.Black), (RectangleF)new Rectangle(0, 0, this.Width, this.Height),format);
+                    pevent.Graphics.DrawString(this.Text, font, Brushes.Black, (RectangleF)new Rectangle(0, 0, this.Width, this.Height),format);
+                    font.Dispose();
+                    format.Dispose();
                     GraphicsPath graph = new GraphicsPath();
                     // Outline with the corner pixels cut off; assigning it as the Region clips the
                     // button to these corners. It is rebuilt on every paint, and only for the
@@ -173,7 +176,11 @@ namespace skinLibrary
                                         new Point(1, 0)
                                     };
                     graph.AddPolygon(poin);
-                    this.Region = new Region(graph);                    
+                    Region oldRegion = this.Region;
+                    this.Region = new Region(graph);
+                    graph.Dispose();
+                    if (oldRegion != null)
+                        oldRegion.Dispose();
                 }
                 else
                 {

@@ -124,13 +124,16 @@ namespace skinLibrary
         }
         private void OnEnter(object sender, EventArgs e)
         {
-            // Skin must be set before the control can take focus, because m_skin is dereferenced
-            // here.
+            // Without a skin there is no border to switch; paint then draws none.
+            if (m_skin == null)
+                return;
             m_sourcebmp = m_skin.RichTextBoxSkinEnter;
             this.Invalidate();
         }
         private void OnLeave(object sender, EventArgs e)
         {
+            if (m_skin == null)
+                return;
             m_sourcebmp = m_skin.RichTextBoxSkin;
             this.Invalidate();
         }
@@ -269,7 +272,11 @@ namespace skinLibrary
                                new Point(2, this.Height), new Point(1, this.Height-1),new Point(0, this.Height-2),
                                new Point(0,1),new Point(1,0)};
             shape.AddPolygon(polygon);
+            Region oldRegion = this.Region;
             this.Region = new Region(shape);
+            shape.Dispose();
+            if (oldRegion != null)
+                oldRegion.Dispose();
         }
     }
 }

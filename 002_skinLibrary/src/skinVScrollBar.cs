@@ -158,6 +158,7 @@ namespace skinLibrary
 
                 //Don't bother doing any calculations if we are buggered already!
                 if (UpArrowImage == null) return;
+                if (DownArrowImage == null) return;
                 if (moThumbMiddleImage == null) return;
 
                 // For example, Height 100, 14-pixel arrows and a 10-pixel middle image leave 62
@@ -320,6 +321,8 @@ namespace skinLibrary
             {
                 e.Graphics.DrawImage(DownArrowImage, new Rectangle(new Point(0, this.Height - DownArrowImage.Height), new Size(this.Width, DownArrowImage.Height)));
             }
+            channelBrush.Dispose();
+            lineBrush.Dispose();
         }
 
         /// <summary>
@@ -369,7 +372,7 @@ namespace skinLibrary
         /// </summary>
         private void CustomScrollbar_MouseDown(object sender, MouseEventArgs e)
         {
-            if (UpArrowImage == null || DownArrowImage == null)
+            if (UpArrowImage == null || DownArrowImage == null || ThumbMiddleImage == null)
                 return;
 
             Point pt = PointToClient(Cursor.Position);
@@ -445,14 +448,15 @@ namespace skinLibrary
         }
 
         /// <summary>
-        /// Maps a client y to a value. With 62 pixels of travel, a 14-pixel up arrow and
-        /// LargeChange 10, y = 45 gives 31 / 62 × 10 = 5. It is only reached while dragging, which
-        /// MouseDown starts only after reading the arrow and middle images.
+        /// Maps a client y, less the point where the thumb was grabbed, to a value. With 62 pixels
+        /// of travel, a 14-pixel up arrow, LargeChange 10 and the thumb grabbed at its top edge,
+        /// y = 45 gives 31 / 62 × 10 = 5. It is only reached while dragging, which MouseDown starts
+        /// only after reading the arrow and middle images.
         /// </summary>
         private void MoveThumb(int y)
         {
             int nTotalHeightForMovement = this.Height - (UpArrowImage.Height + DownArrowImage.Height) - moThumbMiddleImage.Height;
-            y -= UpArrowImage.Height;
+            y -= UpArrowImage.Height + nClickPoint;
 
             // The division is done in float so that fractions of the travel are not truncated to 0
             // before the multiply.
@@ -464,10 +468,12 @@ namespace skinLibrary
         }
 
         /// <summary>
-        /// Same height as the thumb hit box in MouseDown, based on the current Height.
+        /// Same height as the thumb hit box in MouseDown, based on the current Height; 0 while
+        /// Maximum is 0 or less, when no thumb is drawn.
         /// </summary>
         private int GetThumbHeight()
         {
+            if (Maximum <= 0) return 0;
             int ThumbSize = this.Height - (UpArrowImage.Height + DownArrowImage.Height);
             float nFreeSpaceHeight = (float)LargeChange / (float)Maximum * ThumbSize;
             int nFreeSpace = (int)nFreeSpaceHeight;
