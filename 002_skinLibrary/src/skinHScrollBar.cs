@@ -62,7 +62,7 @@ namespace skinLibrary
         protected bool moAutoSize = false;
         private bool moThumbDown = false;
         private bool moThumbDragging = false;
-        private EventHandler m_OnScroll = null;
+        private EventHandler m_valueChanged = null;
         private System.ComponentModel.IContainer components = null;
 
         public skinHScrollBar()
@@ -186,18 +186,17 @@ namespace skinLibrary
                     return;
                 // Distance the thumb's left edge can travel: control width minus both arrows and
                 // the thumb image.
-                int pdWidth = Width - (UpArrowImage.Width + DownArrowImage.Width) - moThumbMiddleImage.Width;
-                float nTemp1 = 0;
+                int nTotalWidthForMovement = Width - (UpArrowImage.Width + DownArrowImage.Width) - moThumbMiddleImage.Width;
                 // Float division keeps the fraction, where integer division would snap the thumb
                 // to the ends. Example: Width 100, arrows 14 each and thumb 10 give 62.
                 // LargeChange 10 and Value 5 then give 0.5 * 62 = 31.
-                nTemp1 = this.moValue / (float)LargeChange;
-                float nTemp2 = nTemp1 * pdWidth;
-                moThumbLeft = (int)nTemp2;
-                // Clamped to 1..pdWidth-1 so the thumb stays off both arrows, even for values
-                // outside 0..LargeChange.
-                if (moThumbLeft >= pdWidth)
-                    moThumbLeft = pdWidth - 1;
+                float percent = this.moValue / (float)LargeChange;
+                float fThumbLeft = percent * nTotalWidthForMovement;
+                moThumbLeft = (int)fThumbLeft;
+                // Clamped to 1..nTotalWidthForMovement-1 so the thumb stays off both arrows, even
+                // for values outside 0..LargeChange.
+                if (moThumbLeft >= nTotalWidthForMovement)
+                    moThumbLeft = nTotalWidthForMovement - 1;
 
                 if (moThumbLeft <= 0)
                     moThumbLeft = 1;
@@ -311,19 +310,12 @@ namespace skinLibrary
                 e.Graphics.DrawImage(UpArrowImage, new Rectangle(new Point(0, 0), new Size(UpArrowImage.Width, this.Height)));
             }
 
-            Brush myChannelBrush = new SolidBrush(moChannelColor);
-            Brush myBrush = new SolidBrush(System.Drawing.Color.FromArgb(255, 255, 255));
             // The track image is drawn first so the thumb and down arrow paint over it. Its
             // rectangle runs past the right edge, and the down arrow drawn last covers that end.
             e.Graphics.DrawImage(ThumbBottomImage, new Rectangle(UpArrowImage.Width,0, this.Width,this.Height));
 
-            int pdWidth = Width - (UpArrowImage.Width + DownArrowImage.Width);
-            float nTemp1 = LargeChange / (float)Maximum * pdWidth;
-            int nTemp2 = (int)nTemp1;
-            int nPos = moThumbLeft;
-
             // The thumb offset is measured from the end of the left arrow.
-            nPos += UpArrowImage.Width;
+            int nPos = moThumbLeft + UpArrowImage.Width;
             if (Maximum > 0)
                 e.Graphics.DrawImage(ThumbMiddleImage, new Rectangle(nPos, 0, ThumbMiddleImage.Width, this.Height));
 
@@ -331,8 +323,6 @@ namespace skinLibrary
             {
                 e.Graphics.DrawImage(DownArrowImage, new Rectangle(new Point(this.Width - DownArrowImage.Width, 0), new Size(DownArrowImage.Width, this.Height)));
             }
-            myChannelBrush.Dispose();
-            myBrush.Dispose();
         }
 
         public override bool AutoSize
@@ -361,57 +351,55 @@ namespace skinLibrary
             Point mousePoint = this.PointToClient(Cursor.Position);
 
 
-            int pdWidth = Width - (UpArrowImage.Width + DownArrowImage.Width);
+            int nTotalWidthForMovement = Width - (UpArrowImage.Width + DownArrowImage.Width);
 
             // Thumb hit width scales with LargeChange / Maximum. Example: Width 100 and arrows of
             // 14 each give 72; LargeChange 10 and Maximum 100 then give 7 pixels.
-            float nTemp1 = LargeChange / (float)Maximum * pdWidth;
-            int nTemp2 = (int)nTemp1;
+            float fThumbWidth = LargeChange / (float)Maximum * nTotalWidthForMovement;
+            int nThumbWidth = (int)fThumbWidth;
 
-            int nPos = moThumbLeft;
-
-            nPos += UpArrowImage.Width;
+            int nPos = moThumbLeft + UpArrowImage.Width;
             //左边的坐标
-            Rectangle moThumbRy = new Rectangle(new Point(nPos, 1), new Size(nTemp2, ThumbMiddleImage.Height));
+            Rectangle rcThumb = new Rectangle(new Point(nPos, 1), new Size(nThumbWidth, ThumbMiddleImage.Height));
             
             //判断鼠标的点击是否在滑块内
-            if (moThumbRy.Contains(mousePoint))
+            if (rcThumb.Contains(mousePoint))
             {
                 nClickPoint = mousePoint.X - nPos;//记录偏移量
                 moThumbDown = true;
             }
 
             //判断鼠标的按下是否是左边的按键
-            Rectangle moLeftArrowRy = new Rectangle(new Point(1, 0), new Size(UpArrowImage.Width, UpArrowImage.Height));
+            Rectangle rcLeftArrow = new Rectangle(new Point(1, 0), new Size(UpArrowImage.Width, UpArrowImage.Height));
             // The three hit tests are independent of each other. Arrows step by one, not by
             // SmallChange, and the left step floors at 0.
-            if (moLeftArrowRy.Contains(mousePoint))
+            if (rcLeftArrow.Contains(mousePoint))
             {
-                int Value = this.Value - 1;
-                if (Value < 0)
-                    Value = 0;
-                this.Value = Value;
-                if (m_OnScroll != null)
+                int n = Value - 1;
+                if (n < 0)
+                    n = 0;
+                Value = n;
+                if (m_valueChanged != null)
                 {
                     // Raised even when the clamp left the value unchanged.
-                    m_OnScroll.Invoke(this, new EventArgs());
+                    m_valueChanged.Invoke(this, new EventArgs());
                 }
 
             }
 
 
 
-            Rectangle moRightArrowRy = new Rectangle(new Point(UpArrowImage.Width + pdWidth, 1), new Size(UpArrowImage.Width, UpArrowImage.Height));
-            if (moRightArrowRy.Contains(mousePoint))
+            Rectangle rcRightArrow = new Rectangle(new Point(UpArrowImage.Width + nTotalWidthForMovement, 1), new Size(UpArrowImage.Width, UpArrowImage.Height));
+            if (rcRightArrow.Contains(mousePoint))
             {
-                int Value = this.Value + 1;
+                int n = Value + 1;
                 // Capped at LargeChange, the top of the working range.
-                if (Value > LargeChange)
-                    Value = LargeChange;
-                this.Value = Value;
-                if (m_OnScroll != null)
+                if (n > LargeChange)
+                    n = LargeChange;
+                Value = n;
+                if (m_valueChanged != null)
                 {
-                    m_OnScroll.Invoke(this, new EventArgs());
+                    m_valueChanged.Invoke(this, new EventArgs());
                 }
 
             }
@@ -430,19 +418,19 @@ namespace skinLibrary
             // Inverse of the Value setter mapping, with x less the point where the thumb was
             // grabbed. Example with a 62-pixel track and LargeChange 10, grabbed at the thumb's
             // left edge: x = 45 gives (45 - 14) / 62 * 10 = 5. The cast truncates toward zero.
-            int pdWidth = Width - (UpArrowImage.Width + DownArrowImage.Width) - moThumbMiddleImage.Width;
+            int nTotalWidthForMovement = Width - (UpArrowImage.Width + DownArrowImage.Width) - moThumbMiddleImage.Width;
             x -= UpArrowImage.Width + nClickPoint;
-            int nTemp2 = (int)(((float)x / pdWidth) * LargeChange);
+            int n = (int)(((float)x / nTotalWidthForMovement) * LargeChange);
             // Clamped to 0..LargeChange, so dragging past either arrow pins the value at that end.
-            if (nTemp2 < 0)
-                nTemp2 = 0;
-            if (nTemp2 > LargeChange)
-                nTemp2 = LargeChange;
-            this.Value = nTemp2;
+            if (n < 0)
+                n = 0;
+            if (n > LargeChange)
+                n = LargeChange;
+            this.Value = n;
             // ValueChanged fires on every drag move, even when the value did not change.
-            if (m_OnScroll != null)
+            if (m_valueChanged != null)
             {
-                m_OnScroll.Invoke(this, new EventArgs());
+                m_valueChanged.Invoke(this, new EventArgs());
             }
 
         }
@@ -468,11 +456,11 @@ namespace skinLibrary
         {
             add
             {
-                m_OnScroll += value;
+                m_valueChanged += value;
             }
             remove
             {
-                m_OnScroll -= value;
+                m_valueChanged -= value;
             }
         }
 
@@ -517,11 +505,10 @@ namespace skinLibrary
         /// </summary>
         int GetThumbWidth()
         {
-            int pdWidth = Width - (UpArrowImage.Width + DownArrowImage.Width);
+            int nTotalWidthForMovement = Width - (UpArrowImage.Width + DownArrowImage.Width);
 
-            float nTemp1 = LargeChange / (float)Maximum * pdWidth;
-            int nTemp2 = (int)nTemp1;
-            return nTemp2;
+            float fThumbWidth = LargeChange / (float)Maximum * nTotalWidthForMovement;
+            return (int)fThumbWidth;
         }
         #endregion
     }

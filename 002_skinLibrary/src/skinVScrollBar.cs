@@ -76,7 +76,7 @@ namespace skinLibrary
         /// LargeChange 属性
         /// </summary>
         [
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Category("Behavior"),
         Description("LargeChange"),
         Browsable(true),
@@ -95,7 +95,7 @@ namespace skinLibrary
         Browsable(true),
         Description("SmallChange"),
         EditorBrowsable(EditorBrowsableState.Always),
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Category("Behavior"),
         ]
         public int SmallChange
@@ -108,7 +108,7 @@ namespace skinLibrary
         /// Minimum属性
         /// </summary>
         [
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Description("Minimum"),
         Category("Behavior"),
         EditorBrowsable(EditorBrowsableState.Always),
@@ -126,7 +126,7 @@ namespace skinLibrary
         [
         Category("Behavior"),
         EditorBrowsable(EditorBrowsableState.Always),
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Description("Maximum"),
         Browsable(true),
         ]
@@ -141,7 +141,7 @@ namespace skinLibrary
         /// </summary>
         [
         Description("Value"),
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         EditorBrowsable(EditorBrowsableState.Always),
         Category("Behavior"),
         Browsable(true),
@@ -165,8 +165,7 @@ namespace skinLibrary
                 // pixels of travel. Value 5 with LargeChange 10 puts the thumb 31 pixels below the
                 // up arrow.
                 int nTotalHeightForMovement = this.Height - (UpArrowImage.Height + DownArrowImage.Height) - moThumbMiddleImage.Height;
-                float percent = 0;
-                percent = (float)moValue / (float)LargeChange;
+                float percent = (float)moValue / LargeChange;
                 float fThumbHeight = percent * nTotalHeightForMovement;
                 moThumbTop = (int)fThumbHeight;
                 // Keeps the thumb above the down arrow.
@@ -180,7 +179,7 @@ namespace skinLibrary
         /// channel color property
         /// </summary>
         [
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Description("Channel Color"),
         Category("Skin"),
         Browsable(true),
@@ -196,7 +195,7 @@ namespace skinLibrary
         /// UpArrowImage 属性
         /// </summary>
         [
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Description("Up Arrow Graphic"),
         Category("Skin"),
         Browsable(true),
@@ -214,7 +213,7 @@ namespace skinLibrary
         /// DownArrowImage 属性
         /// </summary>
         [
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Description("Up Arrow Graphic"),
         Category("Skin"),
         Browsable(true),
@@ -230,7 +229,7 @@ namespace skinLibrary
         /// ThumbBottomImage 属性
         /// </summary>
         [
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Description("Up Arrow Graphic"),
         Category("Skin"),
         Browsable(true),
@@ -246,7 +245,7 @@ namespace skinLibrary
         /// ThumbMiddleImage 属性
         /// </summary>
         [
-        DefaultValue((Boolean)false),
+        DefaultValue(false),
         Description("Up Arrow Graphic"),
         Category("Skin"),
         Browsable(true),
@@ -284,7 +283,6 @@ namespace skinLibrary
             }
 
             //The Channel
-            SolidBrush channelBrush = new SolidBrush(moChannelColor);
             SolidBrush lineBrush = new SolidBrush(Color.FromArgb(255, 255, 255));
             // The white edge lines and the channel image run past the down arrow. The down arrow
             // is drawn last so that it covers their ends.
@@ -293,20 +291,9 @@ namespace skinLibrary
             e.Graphics.DrawImage(ThumbBottomImage, new Rectangle(0, UpArrowImage.Height, Width, this.Height));
             //Then draw the scroller
 
-            //First we need to workout how big the thumb should be
-
-            int nTotalHeightForMovement = this.Height - (UpArrowImage.Height + DownArrowImage.Height);
-
-            float percentLargeToMax = (float)LargeChange / (float)Maximum;
-
-            float scrollThumbHeight = percentLargeToMax * nTotalHeightForMovement;
-
-            int final = (int)scrollThumbHeight;
-
             // moThumbTop is measured from the bottom of the up arrow, so the arrow height is added
             // to get a client coordinate.
-            int nThumbTop = moThumbTop;
-            nThumbTop += UpArrowImage.Height;
+            int nThumbTop = moThumbTop + UpArrowImage.Height;
 
 
 
@@ -316,12 +303,11 @@ namespace skinLibrary
                 e.Graphics.DrawImage(ThumbMiddleImage, new Rectangle(0, nThumbTop, Width, ThumbMiddleImage.Height));
 
 
-            //Finally the DownArror
+            //Finally the DownArrow
             if (DownArrowImage != null)
             {
                 e.Graphics.DrawImage(DownArrowImage, new Rectangle(new Point(0, this.Height - DownArrowImage.Height), new Size(this.Width, DownArrowImage.Height)));
             }
-            channelBrush.Dispose();
             lineBrush.Dispose();
         }
 
@@ -378,15 +364,12 @@ namespace skinLibrary
             Point pt = PointToClient(Cursor.Position);
 
             int nTotalHeightForMovement = this.Height - (UpArrowImage.Height + DownArrowImage.Height);
-            float percent = -1;
-            float size;
-            size = (float)LargeChange / (float)Maximum;
+            float percent = (float)LargeChange / Maximum;
 
-            percent = size * nTotalHeightForMovement;
+            float fThumbHeight = percent * nTotalHeightForMovement;
 
-            int nThumbHeight = (int)percent;
-            int nThumbTop = moThumbTop;
-            nThumbTop += UpArrowImage.Height;
+            int nThumbHeight = (int)fThumbHeight;
+            int nThumbTop = moThumbTop + UpArrowImage.Height;
 
             //Work out where user has clicked
             Rectangle rcThumb = new Rectangle(new Point(1, nThumbTop), new Size(ThumbMiddleImage.Width, nThumbHeight));
@@ -460,7 +443,7 @@ namespace skinLibrary
 
             // The division is done in float so that fractions of the travel are not truncated to 0
             // before the multiply.
-            int n = (int)((float)y / (float)nTotalHeightForMovement * LargeChange);
+            int n = (int)((float)y / nTotalHeightForMovement * LargeChange);
             if (n < 0) n = 0;
             if (n > LargeChange) n = LargeChange;
             Value = n;
@@ -474,10 +457,9 @@ namespace skinLibrary
         private int GetThumbHeight()
         {
             if (Maximum <= 0) return 0;
-            int ThumbSize = this.Height - (UpArrowImage.Height + DownArrowImage.Height);
-            float nFreeSpaceHeight = (float)LargeChange / (float)Maximum * ThumbSize;
-            int nFreeSpace = (int)nFreeSpaceHeight;
-            return nFreeSpace;
+            int nTotalHeightForMovement = this.Height - (UpArrowImage.Height + DownArrowImage.Height);
+            float fThumbHeight = (float)LargeChange / Maximum * nTotalHeightForMovement;
+            return (int)fThumbHeight;
         }
 
         private void CustomScrollbar_MouseMove(object sender, MouseEventArgs e)
