@@ -95,7 +95,7 @@ namespace skinLibrary
             base.OnPaint(pevent);
             if (m_skin == null)
                 return;
-            Bitmap bmpClick = null;
+            Bitmap current = null;
             Bitmap normal = null;
             Bitmap over = null;
             Bitmap down = null;
@@ -131,12 +131,12 @@ namespace skinLibrary
 
             switch (m_mouseState)
             {
-                case 0: bmpClick = normal; break;
-                case 1: bmpClick = over; break;
-                case 2: bmpClick = down; break;
-                default: bmpClick = normal; break;
+                case 0: current = normal; break;
+                case 1: current = over; break;
+                case 2: current = down; break;
+                default: current = normal; break;
             }
-            if (bmpClick != null)
+            if (current != null)
             {
                 // Three-slice drawing: the left and right edges are copied unscaled and the middle
                 // is stretched. For example, width 73 with 3-pixel edges leaves a 67-pixel middle.
@@ -145,25 +145,25 @@ namespace skinLibrary
                 {
                     int nLeftWidth = m_skin.ButtonLeftWidth;
                     int nRightWidth = m_skin.ButtonRightWidth;
-                    pevent.Graphics.DrawImage(bmpClick, new Rectangle(0, 0, nLeftWidth, bmpClick.Height),
-                            new Rectangle(0, 0, nLeftWidth, bmpClick.Height), GraphicsUnit.Pixel);
-                    pevent.Graphics.DrawImage(bmpClick, new Rectangle(nLeftWidth, 0, this.Width - nLeftWidth - nRightWidth, bmpClick.Height),
-                            new Rectangle(nLeftWidth, 0, bmpClick.Width - nLeftWidth - nRightWidth, bmpClick.Height), GraphicsUnit.Pixel);
-                    pevent.Graphics.DrawImage(bmpClick, new Rectangle(this.Width - nRightWidth, 0, nRightWidth, bmpClick.Height),
-                        new Rectangle(bmpClick.Width - nRightWidth, 0, nRightWidth, bmpClick.Height), GraphicsUnit.Pixel);
+                    pevent.Graphics.DrawImage(current, new Rectangle(0, 0, nLeftWidth, current.Height),
+                            new Rectangle(0, 0, nLeftWidth, current.Height), GraphicsUnit.Pixel);
+                    pevent.Graphics.DrawImage(current, new Rectangle(nLeftWidth, 0, this.Width - nLeftWidth - nRightWidth, current.Height),
+                            new Rectangle(nLeftWidth, 0, current.Width - nLeftWidth - nRightWidth, current.Height), GraphicsUnit.Pixel);
+                    pevent.Graphics.DrawImage(current, new Rectangle(this.Width - nRightWidth, 0, nRightWidth, current.Height),
+                        new Rectangle(current.Width - nRightWidth, 0, nRightWidth, current.Height), GraphicsUnit.Pixel);
                     StringFormat format = new StringFormat();
                     format.Alignment = StringAlignment.Center;
                     format.LineAlignment = StringAlignment.Center;
                     Font font = new Font("宋体", 9);
                     // Text is drawn only for the plain type; the other types show the image alone.
-                    pevent.Graphics.DrawString(this.Text, font, Brushes.Black, (RectangleF)new Rectangle(0, 0, this.Width, this.Height),format);
+                    pevent.Graphics.DrawString(this.Text, font, Brushes.Black, new Rectangle(0, 0, this.Width, this.Height),format);
                     font.Dispose();
                     format.Dispose();
-                    GraphicsPath graph = new GraphicsPath();
+                    GraphicsPath path = new GraphicsPath();
                     // Outline with the corner pixels cut off; assigning it as the Region clips the
                     // button to these corners. It is rebuilt on every paint, and only for the
                     // plain type.
-                    Point[] poin ={ new Point(1,0),
+                    Point[] points ={ new Point(1,0),
                                         new Point(this.Width-1, 0),
                                         new Point(this.Width, 1),
                                         new Point(this.Width, this.Height-2),
@@ -175,10 +175,10 @@ namespace skinLibrary
                                         new Point(0, 1),
                                         new Point(1, 0)
                                     };
-                    graph.AddPolygon(poin);
+                    path.AddPolygon(points);
                     Region oldRegion = this.Region;
-                    this.Region = new Region(graph);
-                    graph.Dispose();
+                    this.Region = new Region(path);
+                    path.Dispose();
                     if (oldRegion != null)
                         oldRegion.Dispose();
                 }
@@ -186,8 +186,8 @@ namespace skinLibrary
                 {
                     // The other types are drawn at the image's own size, not stretched to the
                     // button.
-                    pevent.Graphics.DrawImage(bmpClick, new Rectangle(0, 0, bmpClick.Width, bmpClick.Height),
-                        new Rectangle(0, 0, bmpClick.Width, bmpClick.Height), GraphicsUnit.Pixel);
+                    pevent.Graphics.DrawImage(current, new Rectangle(0, 0, current.Width, current.Height),
+                        new Rectangle(0, 0, current.Width, current.Height), GraphicsUnit.Pixel);
                 }
             }
         }

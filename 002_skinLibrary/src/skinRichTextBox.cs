@@ -51,23 +51,22 @@ namespace skinLibrary
                 m_textbox.Lines = value;
                 if (vscrollbar != null)
                 {
-                    int charheight = m_charheight;
                     int firstindex = m_textbox.GetCharIndexFromPosition(new Point(0, 2));
                     int firstline = 1 + m_textbox.GetLineFromCharIndex(firstindex);
                     int textlinecount = 1 + m_textbox.GetLineFromCharIndex(m_textbox.Text.Length);
                     // The line height is the fixed m_charheight, not measured from the font. For
                     // example, a text box 100 px high shows 99 / 16 = 6 whole lines.
-                    int visiblelinecount = (m_textbox.Height - 1) / charheight;
+                    int visiblelinecount = (m_textbox.Height - 1) / m_charheight;
                     if (textlinecount > visiblelinecount)
                     {
                         vscrollbar.Maximum = textlinecount;
                         vscrollbar.Minimum = 0;
                         // LargeChange is the number of lines that do not fit. The same number is
-                        // the SmallChange divisor, so SmallChange always comes out as charheight
+                        // the SmallChange divisor, so SmallChange always comes out as m_charheight
                         // (16). The divisor is at least 1 because this branch needs more lines
                         // than fit.
                         vscrollbar.LargeChange = textlinecount - visiblelinecount;
-                        vscrollbar.SmallChange = (int)((float)(vscrollbar.LargeChange * charheight) / (float)(textlinecount - visiblelinecount));
+                        vscrollbar.SmallChange = (int)((float)(vscrollbar.LargeChange * m_charheight) / (textlinecount - visiblelinecount));
                         vscrollbar.Value = 0;
                     }
                     else
@@ -173,17 +172,16 @@ namespace skinLibrary
                 if (m_textbox != null)
                 {
                     m_textbox.Text = value;
-                    int charheight = m_charheight;
                     int firstindex = m_textbox.GetCharIndexFromPosition(new Point(0, 2));
                     int firstline = 1 + m_textbox.GetLineFromCharIndex(firstindex);
                     int textlinecount = 1 + m_textbox.GetLineFromCharIndex(m_textbox.Text.Length);
-                    int visiblelinecount = (m_textbox.Height - 1) / charheight;
+                    int visiblelinecount = (m_textbox.Height - 1) / m_charheight;
                     if (textlinecount > visiblelinecount)
                     {
                         vscrollbar.Maximum = textlinecount;
                         vscrollbar.Minimum = 0;
                         vscrollbar.LargeChange = textlinecount - visiblelinecount;
-                        vscrollbar.SmallChange = (int)((float)(vscrollbar.LargeChange * charheight) / (float)(textlinecount - visiblelinecount));
+                        vscrollbar.SmallChange = (int)((float)(vscrollbar.LargeChange * m_charheight) / (textlinecount - visiblelinecount));
                         vscrollbar.Value = 0;
                     }
                     else
@@ -199,29 +197,28 @@ namespace skinLibrary
         }
         private void OnScrollValueChange(object sender, EventArgs e)
         {
-            int i = vscrollbar.Value * m_charheight;
+            int nOffset = vscrollbar.Value * m_charheight;
             // The pixel offset is the scroll bar value times the fixed line height, for example
             // Value 10 with 16 px lines gives 160. The cast to short keeps only the low 16 bits of
             // that offset in the high word. Posting rather than sending queues the message, so the
             // text box scrolls after this handler returns.
-            Win32API.PostMessage(m_textbox.Handle, (uint)277, Win32API.MakeLong((short)5, (short)i), 0);
+            Win32API.PostMessage(m_textbox.Handle, 277, Win32API.MakeLong(5, (short)nOffset), 0);
         }
 
         private void OnSelectionChanged(object sender, EventArgs e)
         {
-            int charheight = m_charheight;
             // The point samples the character 2 px below the top edge, which gives the topmost
             // visible line.
             int firstindex = m_textbox.GetCharIndexFromPosition(new Point(0, 2));
             int firstline = 1 + m_textbox.GetLineFromCharIndex(firstindex);
             int textlinecount =1+ m_textbox.GetLineFromCharIndex(m_textbox.Text.Length);
-            int visiblelinecount = (m_textbox.Height - 1) / charheight;
+            int visiblelinecount = (m_textbox.Height - 1) / m_charheight;
             if (textlinecount > visiblelinecount)
             {
                 vscrollbar.Maximum = textlinecount;
                 vscrollbar.Minimum = 0;
                 vscrollbar.LargeChange = textlinecount - visiblelinecount;
-                vscrollbar.SmallChange = (int)((float)vscrollbar.LargeChange * (float)charheight / (float)(textlinecount - visiblelinecount));
+                vscrollbar.SmallChange = (int)((float)vscrollbar.LargeChange * m_charheight / (textlinecount - visiblelinecount));
                 // firstline is one-based, and the scroll bar value is the zero-based top line.
                 vscrollbar.Value = firstline - 1;
             }
