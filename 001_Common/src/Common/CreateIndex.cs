@@ -290,8 +290,8 @@ namespace Common
                         // "D:\site\Index" with VideoID 42 gives "D:\site\VideoInfo\42\info.html".
                         // With no backslash, LastIndexOf gives -1, +1 gives 0, and the path
                         // becomes relative.
-                        string xmlPath = indexDir.Substring(0, indexDir.LastIndexOf("\\")+1) + "VideoInfo\\" + dr["VideoID"].ToString() + "\\info.html";
-                        DataTable infotexts = GetResponseFromPage(xmlPath, "");
+                        string infoPath = indexDir.Substring(0, indexDir.LastIndexOf("\\")+1) + "VideoInfo\\" + dr["VideoID"].ToString() + "\\info.html";
+                        DataTable infotexts = GetResponseFromPage(infoPath, "");
                         if (infotexts != null && infotexts.Rows.Count > 0)
                         {
                             foreach (DataColumn dc in dtClone.Columns)
@@ -306,8 +306,8 @@ namespace Common
                             writer.AddDocument(doc);
                         }
 
-                        string xmlPath_s = indexDir.Substring(0, indexDir.LastIndexOf("\\") + 1) + "VideoInfo\\" + dr["VideoID"].ToString() + "\\info_S.html";
-                        DataTable infotexts_s = GetResponseFromPage(xmlPath_s, "");
+                        string infoPath_s = indexDir.Substring(0, indexDir.LastIndexOf("\\") + 1) + "VideoInfo\\" + dr["VideoID"].ToString() + "\\info_S.html";
+                        DataTable infotexts_s = GetResponseFromPage(infoPath_s, "");
                         doc = new Document();
                         if (infotexts_s != null && infotexts_s.Rows.Count > 0)
                         {
@@ -443,11 +443,11 @@ namespace Common
         {
             try
             {
-                mshtml.HTMLDocumentClass a = new mshtml.HTMLDocumentClass();
-                mshtml.IHTMLDocument2 b = a;
+                mshtml.HTMLDocumentClass document = new mshtml.HTMLDocumentClass();
+                mshtml.IHTMLDocument2 blankDocument = document;
                 // Clear the document:
-                b.write(new object[]{"<html></html>"});
-                b.close();
+                blankDocument.write(new object[]{"<html></html>"});
+                blankDocument.close();
 
                 // A missing file returns null, and so does any exception below. Callers check for
                 // both null and zero rows.
@@ -456,21 +456,21 @@ namespace Common
                     return null;
                 }
 
-                mshtml.IHTMLDocument2 c = a.createDocumentFromUrl(pagePath, "null");
+                mshtml.IHTMLDocument2 page = document.createDocumentFromUrl(pagePath, "null");
                 // This spins on the calling thread until the page reports it has finished loading.
-                while (c.readyState != "complete")
+                while (page.readyState != "complete")
                 {
                 }
                 mshtml.IHTMLElementCollection allElements = null;
                 if (tagName == "")
                 {
-                    allElements = c.all;
+                    allElements = page.all;
                 }
                 else
                 {
                     // Any non-empty tagName selects anchor elements. Only the first one is kept,
                     // with its id used as StartTime.
-                    allElements = (mshtml.IHTMLElementCollection)c.all.tags("a");
+                    allElements = (mshtml.IHTMLElementCollection)page.all.tags("a");
                 }
 
                 DataTable info = new DataTable();

@@ -22,8 +22,6 @@ namespace IndexDll
             {
                 string path = "";
 
-                string SuperUserPath = savePath;
-
                 bool firstIndex = true;
 
                 DateTime startTime = DateTime.Now;
@@ -44,9 +42,9 @@ namespace IndexDll
                         // only for the first such row and later ones are skipped.
                         if (firstIndex)
                         {
-                            path = SuperUserPath + "WholeDbIndex\\";
-                            Common.CreateIndex cf = new Common.CreateIndex(path);
-                            cf.create();
+                            path = savePath + "WholeDbIndex\\";
+                            Common.CreateIndex index = new Common.CreateIndex(path);
+                            index.create();
                             GC.Collect();
                             firstIndex = false;
                         }
@@ -58,9 +56,9 @@ namespace IndexDll
                         // Every other user gets a folder named by its SuperUserID under savePath.
                         // The path is joined by plain concatenation, so savePath must end with a
                         // separator.
-                        path = SuperUserPath + dr["SuperUserID"].ToString() + "\\";
-                        Common.CreateIndex cf = new Common.CreateIndex(path);
-                        cf.create(dr["SuperUserID"].ToString());
+                        path = savePath + dr["SuperUserID"].ToString() + "\\";
+                        Common.CreateIndex index = new Common.CreateIndex(path);
+                        index.create(dr["SuperUserID"].ToString());
                         GC.Collect();
                     }
                 }
@@ -68,24 +66,24 @@ namespace IndexDll
                 CopyFolderTo(savePath, TargetPath);
                 
                 DateTime endTime = DateTime.Now;
-                StreamWriter sw1 = new StreamWriter(LogPath, true);
+                StreamWriter logWriter = new StreamWriter(LogPath, true);
                 
-                sw1.WriteLine("-----" + DateTime.Now.ToString() + "-----\n");
-                sw1.WriteLine("执行成功!（用时：" + (DateDiff(startTime, endTime, "s")).ToString() + "秒钟）\n");
-                sw1.Flush();
-                sw1.Close();
+                logWriter.WriteLine("-----" + DateTime.Now.ToString() + "-----\n");
+                logWriter.WriteLine("执行成功!（用时：" + DateDiff(startTime, endTime, "s").ToString() + "秒钟）\n");
+                logWriter.Flush();
+                logWriter.Close();
 
             }
             catch (Exception ex)
             {
                 // Any failure, including one during the copy, ends here. The log is appended to,
                 // never overwritten.
-                StreamWriter sw1 = new StreamWriter(LogPath, true);
-                sw1.WriteLine("-----" + DateTime.Now.ToString() + "-----\n");
-                sw1.WriteLine(ex.Message+"\n");
-                sw1.WriteLine(ex.StackTrace + "\n");
-                sw1.Flush();
-                sw1.Close();
+                StreamWriter logWriter = new StreamWriter(LogPath, true);
+                logWriter.WriteLine("-----" + DateTime.Now.ToString() + "-----\n");
+                logWriter.WriteLine(ex.Message+"\n");
+                logWriter.WriteLine(ex.StackTrace + "\n");
+                logWriter.Flush();
+                logWriter.Close();
             }
         }
 
@@ -133,10 +131,10 @@ namespace IndexDll
                     fi.CopyTo(Path.Combine(directoryTarget, fi.Name), true);
                 }
                 catch (Exception ex) {
-                    StreamWriter sw1 = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "\\" + ConfigurationManager.ConnectionStrings["LogName"].ConnectionString, true);
-                    sw1.WriteLine("-----" + ex.Message + "::::::::::::" + ex.Source + "-----\n");
-                    sw1.Flush();
-                    sw1.Close();
+                    StreamWriter logWriter = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "\\" + ConfigurationManager.ConnectionStrings["LogName"].ConnectionString, true);
+                    logWriter.WriteLine("-----" + ex.Message + "::::::::::::" + ex.Source + "-----\n");
+                    logWriter.Flush();
+                    logWriter.Close();
                 }
             }
 
