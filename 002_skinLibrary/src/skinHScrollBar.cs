@@ -355,8 +355,7 @@ namespace skinLibrary
 
             // Thumb hit width scales with LargeChange / Maximum. Example: Width 100 and arrows of
             // 14 each give 72; LargeChange 10 and Maximum 100 then give 7 pixels.
-            float fThumbWidth = LargeChange / (float)Maximum * nTotalWidthForMovement;
-            int nThumbWidth = (int)fThumbWidth;
+            int nThumbWidth = GetThumbWidth();
 
             int nPos = moThumbLeft + UpArrowImage.Width;
             //左边的坐标
@@ -501,7 +500,7 @@ namespace skinLibrary
         }
 
         /// <summary>
-        /// Same width formula as the thumb hit area in the MouseDown handler.
+        /// Width of the thumb hit area that the MouseDown handler tests.
         /// </summary>
         int GetThumbWidth()
         {
